@@ -1,0 +1,7 @@
+using UnityEngine;
+using AgentDestruct;
+
+public class BigBlockAnimationControl : MonoBehaviour
+{
+	
+}

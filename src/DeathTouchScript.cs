@@ -1,0 +1,9 @@
+using UnityEngine;
+using AgentDestruct;
+
+public class DeathTouchScript : MonoBehaviour
+{
+	
+		public GameObject MCP;
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using AgentDestruct;
+
+public class ElevatorTriggerScript : MonoBehaviour
+{
+public GameObject ObjectToTrigger;
+}

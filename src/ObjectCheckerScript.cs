@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ObjectCheckerScript : MonoBehaviour {
+
+	/// <summary>
+	/// Holds a single scoreboard reference. No behaviour is declared.
+	/// </summary>
+	public GameObject ScoreBoard;
+}

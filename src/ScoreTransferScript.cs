@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds inspector-set high-score references. This class declares no behaviour.
+/// </summary>
+public class ScoreTransferScript : MonoBehaviour {
+
+	public GameObject HighScores;
+	public HighScoreScript HighScoreScript;
+
+}
