@@ -1,6 +1,5 @@
 using UnityEngine;
 using TMPro;
-using AgentDestruct.Input;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using AgentDestruct.Input;
 
 /// <summary>
 /// A pooled effect panel whose behaviour is chosen by the identity passed to Configure. Each path

@@ -30,7 +30,7 @@ namespace AgentDestruct
         public static void Play(RumbleEvent e)
         {
             if (UnityEngine.Time.timeScale <= 0f) return;            // no rumble while paused
-            if (GameInput.LastUsedFamily == ControlScheme.None) return;
+            if (GameInput.LastUsedFamily == InputFamily.KeyboardMouse) return;
             var gamepad = GameInput.LastUsedGamepad;
             if (gamepad == null || !gamepad.added) return;
 

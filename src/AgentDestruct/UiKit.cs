@@ -345,7 +345,7 @@ namespace AgentDestruct
         private void Update()
         {
             // This flag is only ever set here, never cleared.
-            if (GameInput.LastUsedFamily != InputFamily.Keyboard) UiKit.GamepadSeen = true;
+            if (GameInput.LastUsedFamily != InputFamily.KeyboardMouse) UiKit.GamepadSeen = true;
 
             var es = EventSystem.current;
             if (es == null) return;

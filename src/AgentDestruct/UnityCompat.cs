@@ -35,7 +35,7 @@ namespace AgentDestruct
             }
         }
 
-        public static void MakeNonPositional(AudioSource source)
+        public static void MakeNonPositional(this AudioSource source)
         {
             // Audio here is a 2D arcade cue and must stay centered and unscaled by distance.
             if (source == null)

@@ -1,0 +1,39 @@
+// Stand-in for the Unity engine (UnityEngine.SceneManagement): written from the game's calls.
+// Loads are carried out by the player loop (Engine) at the end of the frame.
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        readonly SceneData m_Data;
+
+        internal Scene(SceneData data) { m_Data = data; }
+
+        public string name { get { return m_Data?.name; } }
+        public bool isLoaded { get { return m_Data != null && m_Data.isLoaded; } }
+        public int handle { get { return m_Data?.handle ?? 0; } }
+        public bool IsValid() { return m_Data != null; }
+    }
+
+    public static class SceneManager
+    {
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        public static event UnityAction<Scene> sceneUnloaded;
+
+        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestLoad(sceneName, mode); }
+
+        public static Scene GetActiveScene() { return new Scene(Engine.ActiveScene); }
+
+        internal static void RaiseLoaded(Scene scene, LoadSceneMode mode) { sceneLoaded?.Invoke(scene, mode); }
+
+        internal static void RaiseUnloaded(Scene scene) { sceneUnloaded?.Invoke(scene); }
+
+        // A new run starts with no listeners, as a freshly started player does.
+        internal static void ClearHandlers() { sceneLoaded = null; sceneUnloaded = null; }
+    }
+}
