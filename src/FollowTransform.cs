@@ -1,4 +1,5 @@
 using UnityEngine;
+using AgentDestruct;
 //This will put this object at the target object position
 //,if targetTransform is a player, you can make the camera to follow her
 public class FollowTransform : MonoBehaviour
