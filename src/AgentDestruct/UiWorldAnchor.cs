@@ -87,8 +87,11 @@ namespace AgentDestruct
             var parent = self.parent as RectTransform;
             if (parent != null && ScreenRect(target, out Rect screen))
             {
-                Vector2 size = Vector2.Max(screen.size, minSize);
-                Vector2 centre = parent.InverseTransformPoint(screen.center);
+                // Screen pixels become the parent's units, which differ once the canvas scales.
+                Vector2 min = parent.InverseTransformPoint(screen.min);
+                Vector2 max = parent.InverseTransformPoint(screen.max);
+                Vector2 size = Vector2.Max(max - min, minSize);
+                Vector2 centre = (min + max) * 0.5f;
                 Rect parentRect = parent.rect;
                 self.anchorMin = self.anchorMax = Vector2.zero;
                 self.offsetMin = centre - parentRect.min - size * 0.5f;

@@ -274,7 +274,7 @@ namespace UnityEngine
         internal static void HierarchyActivationChanged(GameObject go, bool active)
         {
             if (Deferring(go)) return;
-            if (active) ActivateTree(go.transform); else DeactivateTree(go.transform);
+            if (active) ActivateTree(go.transform); else DeactivateTree(go.transform, true);
         }
 
         static void ActivateTree(Transform t)
@@ -290,10 +290,11 @@ namespace UnityEngine
             foreach (Transform child in t.m_Children.ToArray()) ActivateTree(child);
         }
 
-        static void DeactivateTree(Transform t)
+        // The object whose activation changed (root) has already taken its new state.
+        static void DeactivateTree(Transform t, bool root = false)
         {
             GameObject go = t.gameObject;
-            if (!go.m_ActiveSelf) return;     // already inactive below: nothing was running
+            if (!root && !go.m_ActiveSelf) return;     // already inactive below: nothing was running
             foreach (Component c in go.m_Components.ToArray())
             {
                 if (c is Behaviour b && !c.m_Destroyed) CallDisable(b);

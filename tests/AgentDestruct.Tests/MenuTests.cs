@@ -63,13 +63,15 @@ public class MenuTests
         host.Press("escape");
         host.Wait(0.5f);
         Assert.False(host.Shows("detonate the reactor"));
+        Assert.Equal("PlayNowButton", host.Selected);
+        host.Press("rightArrow");
         host.Press("enter");
         host.Wait(0.5f);
         Assert.True(host.Shows("detonate the reactor"));
         host.Press("enter");
         host.Wait(0.5f);
         Assert.False(host.Shows("detonate the reactor"));
-        Assert.Equal("QuestionMarkButton", host.Selected);
+        Assert.Equal("PlayNowButton", host.Selected);
     }
 
     [Fact]
