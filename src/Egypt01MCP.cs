@@ -311,7 +311,7 @@ public class Egypt01MCP : MonoBehaviour
         UnlockNextLevel();
 
         ScoreBoardScript.GUITurnOff();
-        PlayerScore += StationPointValue;
+        ScoreBoardScript.AddToScoreNoRefresh(StationPointValue);
         SaveStats();
         MusicPlayerScript.FadeOutAudio(2f);
         SwipeDetectorScript.PlayerHasDied();

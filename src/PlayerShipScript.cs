@@ -91,7 +91,7 @@ public class PlayerShipScript : MonoBehaviour
 		// Steering input, optionally inverted.
 		InputSettings input = InputSettings.Instance;
 		float dir = input.invertSteer ? -1f : 1f;
-		float Tilt = -GameInput.Steer * input.steerMaxTilt * dir;
+		float Tilt = GameInput.Steer * input.steerMaxTilt * dir;
 
 		// Exponential smoothing, so a touch ramps up smoothly instead of snapping.
 		PhoneTilt = PriorFrameTilt + (Tilt - PriorFrameTilt) * LegacyTiming.Smooth(0.3f, 0.01f);

@@ -177,8 +177,7 @@ public class SB01MCPScript : MonoBehaviour {
         {
             MainCameraSBScript.SkipIntro();
         }
-
-        if (TouchDetectionMode == 2)
+        else if (TouchDetectionMode == 2)
         {
             if (GameInput.PausePressedThisFrame)
             {

@@ -162,16 +162,57 @@ namespace UnityEngine
 
         public float height { get { return m_Height; } set { m_Height = value; } }
 
-        // The speed of the last Move (no wall resolution: the motion is taken in full).
+        // The speed of the last Move, as far as it got.
         public Vector3 velocity { get { return m_Velocity; } }
 
+        // How far inside a face still counts as touching it.
+        const float Skin = 1e-4f;
+
+        // The motion is constrained by collisions: it stops at the faces of solid colliders without
+        // a body (floors, walls), one axis at a time, the vertical first; bodies are not pushed.
         public CollisionFlags Move(Vector3 motion)
         {
             if (!IsLive) return CollisionFlags.None;
-            transform.position += motion;
+            Vector3 start = transform.position;
+            var solids = new System.Collections.Generic.List<Bounds>();
+            foreach (Collider c in Physics.LiveColliders())
+            {
+                if (c != this && !c.isTrigger && c.attachedRigidbody == null && !(c is CharacterController)) solids.Add(c.bounds);
+            }
+            var flags = CollisionFlags.None;
+            foreach (int axis in new[] { 1, 0, 2 })
+            {
+                float step = motion[axis];
+                if (step == 0f) continue;
+                Bounds me = bounds;
+                foreach (Bounds solid in solids)
+                {
+                    if (!Across(me, solid, axis)) continue;
+                    float room = step < 0f ? solid.max[axis] - me.min[axis] : solid.min[axis] - me.max[axis];
+                    // Only a face ahead of the controller stops it; one it is already inside does not.
+                    if (step < 0f ? room <= Skin && room > step : room >= -Skin && room < step)
+                    {
+                        step = room;
+                        flags |= axis != 1 ? CollisionFlags.Sides : motion.y < 0f ? CollisionFlags.Below : CollisionFlags.Above;
+                    }
+                }
+                Vector3 p = transform.position;
+                p[axis] += step;
+                transform.position = p;
+            }
             float dt = Time.deltaTime;
-            m_Velocity = dt > 0f ? motion / dt : Vector3.zero;
-            return CollisionFlags.None;
+            m_Velocity = dt > 0f ? (transform.position - start) / dt : Vector3.zero;
+            return flags;
+        }
+
+        // The two boxes overlap on the axes other than this one.
+        static bool Across(Bounds a, Bounds b, int axis)
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                if (i != axis && (a.min[i] >= b.max[i] - Skin || a.max[i] <= b.min[i] + Skin)) return false;
+            }
+            return true;
         }
 
         internal override Bounds ComputeBounds() { return CapsuleCollider.CapsuleBox(this, m_Center, m_Radius, m_Height, 1); }

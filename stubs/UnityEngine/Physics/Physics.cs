@@ -67,7 +67,7 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        static List<Collider> LiveColliders()
+        internal static List<Collider> LiveColliders()
         {
             var list = new List<Collider>();
             foreach (GameObject go in Engine.SceneObjects())
