@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Application
     {
@@ -32,15 +32,9 @@ namespace UnityEngine
     {
         public static void Log(object message) { Application.Log(LogType.Log, Text(message), null); }
 
-        public static void Log(object message, Object context) { Log(message); }
-
         public static void LogWarning(object message) { Application.Log(LogType.Warning, Text(message), null); }
 
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-
         public static void LogError(object message) { Application.Log(LogType.Error, Text(message), null); }
-
-        public static void LogError(object message, Object context) { LogError(message); }
 
         public static void LogException(Exception exception) { Application.Log(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
 

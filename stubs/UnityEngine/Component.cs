@@ -24,22 +24,14 @@ namespace UnityEngine
             set { m_GameObject.tag = value; }
         }
 
-        public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
-
         // Called once when the component is put on its object, before any message.
         internal virtual void OnAttached() { }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-
-        public bool TryGetComponent<T>(out T component) { return m_GameObject.TryGetComponent(out component); }
-
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
 
         public Component GetComponentInChildren(Type type) { return transform.FindInChildren(type, false); }
 
@@ -48,20 +40,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-
-        public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-
-        public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component

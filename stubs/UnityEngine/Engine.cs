@@ -18,22 +18,15 @@ namespace UnityEngine
         static SceneData s_DontDestroyScene;
         static SceneData s_BuildingScene;
         static int s_PrefabDepth;
-        static int s_NextSceneHandle;
         static Assembly s_Game;
 
         internal static SceneData ActiveScene { get; private set; }
 
-        internal static IReadOnlyList<SceneData> Scenes { get { return s_Scenes; } }
-
         // Seconds of simulated time each frame lasts (the host picks it).
         public static float FrameSeconds { get; set; } = 0.02f;
 
-        public static bool IsRunning { get; private set; }
-
         // Registers the code that builds a scene's objects when the game loads the scene by name.
         public static void RegisterScene(string sceneName, Action build) { s_Builders[sceneName] = build; }
-
-        public static bool HasScene(string sceneName) { return s_Builders.ContainsKey(sceneName); }
 
         // Objects made inside this scope are prefab assets: outside every scene, never updated or found,
         // only copied by Instantiate.
@@ -54,7 +47,6 @@ namespace UnityEngine
             s_Game = game;
             Screen.SetSize(screenWidth, screenHeight);
             PlayerPrefs.Open(prefsPath);
-            IsRunning = true;
             RunStartupHooks(RuntimeInitializeLoadType.SubsystemRegistration);
             RunStartupHooks(RuntimeInitializeLoadType.AfterAssembliesLoaded);
             RunStartupHooks(RuntimeInitializeLoadType.BeforeSplashScreen);
@@ -67,7 +59,6 @@ namespace UnityEngine
         // Ends a run: every object goes without messages, and the engine's own state starts over.
         public static void Shutdown()
         {
-            IsRunning = false;
             foreach (GameObject go in s_Objects.ToArray()) MarkDestroyed(go);
             s_Objects.Clear();
             s_Scenes.Clear();
@@ -199,13 +190,11 @@ namespace UnityEngine
 
         static SceneData EnsureScene(string name)
         {
-            var s = new SceneData { name = name, handle = ++s_NextSceneHandle, isLoaded = true };
+            var s = new SceneData { name = name };
             s_Scenes.Add(s);
             ActiveScene = s;
             return s;
         }
-
-        internal static bool IsAsset(GameObject go) { return go.m_Scene == null; }
 
         internal static void Reparented(GameObject child, GameObject parent)
         {
@@ -225,7 +214,7 @@ namespace UnityEngine
             if (root.m_Scene == null) return;
             if (s_DontDestroyScene == null)
             {
-                s_DontDestroyScene = new SceneData { name = "DontDestroyOnLoad", handle = ++s_NextSceneHandle, isLoaded = true };
+                s_DontDestroyScene = new SceneData { name = "DontDestroyOnLoad" };
             }
             SetScene(root.transform, s_DontDestroyScene);
         }
@@ -390,19 +379,17 @@ namespace UnityEngine
                 }
                 foreach (SceneData old in s_Scenes.ToArray())
                 {
-                    old.isLoaded = false;
                     s_Scenes.Remove(old);
                     SceneManager.RaiseUnloaded(new Scene(old));
                 }
             }
-            var scene = new SceneData { name = sceneName, handle = ++s_NextSceneHandle, buildIndex = -1 };
+            var scene = new SceneData { name = sceneName };
             s_Scenes.Add(scene);
             if (mode == LoadSceneMode.Single || ActiveScene == null) ActiveScene = scene;
             s_BuildingScene = scene;
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { s_BuildingScene = null; }
-            scene.isLoaded = true;
             SceneLog?.Invoke(sceneName, mode);
             foreach (GameObject go in s_Objects.ToArray())
             {
@@ -424,8 +411,5 @@ namespace UnityEngine
     internal sealed class SceneData
     {
         public string name;
-        public int handle;
-        public int buildIndex = -1;
-        public bool isLoaded;
     }
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
         internal SceneData m_Scene;      // null for prefab assets, which live outside every scene
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
 
         public GameObject(string name, params Type[] components)
@@ -46,8 +44,6 @@ namespace UnityEngine
         }
 
         public int layer { get; set; }
-
-        public Scene scene { get { return new Scene(m_Scene); } }
 
         public bool CompareTag(string tag) { return m_Tag == tag; }
 
@@ -99,12 +95,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null && !(component is Object o && o == null);
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -119,8 +109,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)m_Transform.FindInChildren(typeof(T), includeInactive); }
 
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
@@ -129,10 +117,6 @@ namespace UnityEngine
         }
 
         public T GetComponentInParent<T>() { return (T)(object)m_Transform.FindInParents(typeof(T)); }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -144,8 +128,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
         public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
@@ -174,14 +156,6 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

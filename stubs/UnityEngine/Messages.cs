@@ -28,8 +28,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Has(object target, string name) { return Find(target.GetType(), name).Length > 0; }
-
         // Calls target.name(arg). Returns false when no method of that name exists.
         internal static bool Call(object target, string name, object arg, bool hasArg)
         {

@@ -17,25 +17,15 @@ namespace UnityEngine
             return Coroutines.Start(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
-
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
-
         public void StopAllCoroutines() { Coroutines.StopAll(this); }
 
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
 
-        public void CancelInvoke() { Invokes.Cancel(this, null); }
-
         public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
 
         public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
-
-        public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -59,8 +49,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public class WaitForSecondsRealtime : YieldInstruction
     {

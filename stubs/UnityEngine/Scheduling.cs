@@ -63,19 +63,6 @@ namespace UnityEngine
             s_Running.RemoveAll(c => c.m_Done);
         }
 
-        internal static void Stop(MonoBehaviour owner, Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == owner) routine.m_Done = true;
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_Running)
-            {
-                if (c.m_Owner == owner && c.m_Routine == routine) c.m_Done = true;
-            }
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine c in s_Running)

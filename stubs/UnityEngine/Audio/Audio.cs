@@ -37,9 +37,6 @@ namespace UnityEngine
         [NonSerialized] float m_EndTime;
         [NonSerialized] float m_OneShotEndTime;
 
-        // The last clip given to PlayOneShot (for the host and tests; one-shots do not change clip).
-        [NonSerialized] internal AudioClip m_LastOneShot;
-
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
@@ -92,7 +89,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null || !isActiveAndEnabled) return;
-            m_LastOneShot = clip;
             m_OneShotEndTime = Mathf.Max(m_OneShotEndTime, Time.time + Duration(clip));
         }
 

@@ -36,9 +36,7 @@ namespace UnityEngine.EventSystems
 
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-
-        public virtual void Use() { m_Used = true; }
+        public virtual void Use() { }
     }
 
     public class BaseEventData : AbstractEventData
@@ -57,8 +55,6 @@ namespace UnityEngine.EventSystems
 
     public class AxisEventData : BaseEventData
     {
-        public Vector2 moveVector { get; set; }
-
         public MoveDirection moveDir { get; set; }
 
         public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }

@@ -37,8 +37,6 @@ namespace UnityEngine.InputSystem
         // How far the control is actuated (absolute axis value, stick length): the "most actuated" measure.
         internal virtual float EvaluateMagnitude() { return 0f; }
 
-        internal virtual bool isVector { get { return false; } }
-
         internal virtual float ReadFloat() { return 0f; }
 
         internal virtual Vector2 ReadVector() { return Vector2.zero; }
@@ -105,13 +103,10 @@ namespace UnityEngine.InputSystem
 
         internal bool m_LastPressed;
         internal int m_PressedFrame = -1;
-        internal int m_ReleasedFrame = -1;
 
         public bool isPressed { get { return ReadTyped() >= k_PressPoint; } }
 
         public bool wasPressedThisFrame { get { return m_PressedFrame == Time.frameCount; } }
-
-        public bool wasReleasedThisFrame { get { return m_ReleasedFrame == Time.frameCount; } }
     }
 }
 
@@ -166,8 +161,6 @@ namespace UnityEngine.InputSystem.Controls
 
         internal override Vector2 ReadTyped() { return new Vector2(x.ReadFloat(), y.ReadFloat()); }
 
-        internal override bool isVector { get { return true; } }
-
         internal override Vector2 ReadVector() { return ReadTyped(); }
 
         internal override float ReadFloat() { return ReadTyped().magnitude; }
@@ -184,17 +177,12 @@ namespace UnityEngine.InputSystem.Controls
     // x/y leaves, with up/down/left/right as half-axis buttons read from (and written to) them.
     public class StickControl : Vector2Control
     {
-        public ButtonControl up { get; }
-        public ButtonControl down { get; }
-        public ButtonControl left { get; }
-        public ButtonControl right { get; }
-
         public StickControl()
         {
-            up = Half(AddChild(new ButtonControl(), "up"), y, 1f);
-            down = Half(AddChild(new ButtonControl(), "down"), y, -1f);
-            left = Half(AddChild(new ButtonControl(), "left"), x, -1f);
-            right = Half(AddChild(new ButtonControl(), "right"), x, 1f);
+            Half(AddChild(new ButtonControl(), "up"), y, 1f);
+            Half(AddChild(new ButtonControl(), "down"), y, -1f);
+            Half(AddChild(new ButtonControl(), "left"), x, -1f);
+            Half(AddChild(new ButtonControl(), "right"), x, 1f);
         }
 
         static ButtonControl Half(ButtonControl b, AxisControl axis, float sign)

@@ -154,7 +154,6 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        public Vector2Control position { get; }
         public Vector2Control delta { get; }
         public Vector2Control scroll { get; }
         public ButtonControl leftButton { get; }
@@ -163,7 +162,7 @@ namespace UnityEngine.InputSystem
 
         public Mouse()
         {
-            position = AddChild(new Vector2Control(), "position");
+            AddChild(new Vector2Control(), "position");
             delta = AddChild(new Vector2Control(), "delta");
             scroll = AddChild(new Vector2Control(), "scroll");
             leftButton = AddChild(new ButtonControl(), "leftButton");

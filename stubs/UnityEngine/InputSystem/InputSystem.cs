@@ -211,10 +211,6 @@ namespace UnityEngine.InputSystem
                         b.m_PressedFrame = frame;
                         s_PressedThisUpdate.Add(b);
                     }
-                    else
-                    {
-                        b.m_ReleasedFrame = frame;
-                    }
                 }
             }
 

@@ -7,9 +7,6 @@ namespace UnityEngine
     {
         private static System.Random rng = new System.Random();
 
-        // Reseeds the generator so a run can be repeated.
-        public static void InitState(int seed) { rng = new System.Random(seed); }
-
         // Float in [0, 1], both ends included.
         public static float value => rng.NextInt64(0, (1L << 24) + 1) / 16777216f;
 

@@ -15,16 +15,9 @@ namespace UnityEngine
         public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) =>
             new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
 
-        public float x { get => m_XMin; set => m_XMin = value; }
-        public float y { get => m_YMin; set => m_YMin = value; }
         public float width { get => m_Width; set => m_Width = value; }
         public float height { get => m_Height; set => m_Height = value; }
 
-        public Vector2 position
-        {
-            get => new Vector2(m_XMin, m_YMin);
-            set { m_XMin = value.x; m_YMin = value.y; }
-        }
         public Vector2 size
         {
             get => new Vector2(m_Width, m_Height);
@@ -69,17 +62,9 @@ namespace UnityEngine
             set { xMax = value.x; yMax = value.y; }
         }
 
-        // Min edges inclusive, max edges exclusive.
-        public bool Contains(Vector2 point) =>
-            point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-
         // Strict: rects that only share an edge do not overlap.
         public bool Overlaps(Rect other) =>
             other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-
-        public static bool operator ==(Rect a, Rect b) =>
-            a.m_XMin == b.m_XMin && a.m_YMin == b.m_YMin && a.m_Width == b.m_Width && a.m_Height == b.m_Height;
-        public static bool operator !=(Rect a, Rect b) => !(a == b);
 
         public bool Equals(Rect other) =>
             m_XMin.Equals(other.m_XMin) && m_YMin.Equals(other.m_YMin) && m_Width.Equals(other.m_Width) && m_Height.Equals(other.m_Height);

@@ -8,14 +8,7 @@ namespace UnityEngine.SceneManagement
 
     public struct Scene
     {
-        readonly SceneData m_Data;
-
-        internal Scene(SceneData data) { m_Data = data; }
-
-        public string name { get { return m_Data?.name; } }
-        public bool isLoaded { get { return m_Data != null && m_Data.isLoaded; } }
-        public int handle { get { return m_Data?.handle ?? 0; } }
-        public bool IsValid() { return m_Data != null; }
+        internal Scene(SceneData data) { }
     }
 
     public static class SceneManager
@@ -26,8 +19,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestLoad(sceneName, mode); }
-
-        public static Scene GetActiveScene() { return new Scene(Engine.ActiveScene); }
 
         internal static void RaiseLoaded(Scene scene, LoadSceneMode mode) { sceneLoaded?.Invoke(scene, mode); }
 

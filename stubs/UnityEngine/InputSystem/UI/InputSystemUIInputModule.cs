@@ -123,7 +123,7 @@ namespace UnityEngine.InputSystem.UI
             if (!due || dir == MoveDirection.None) return;
             selected = es.currentSelectedGameObject;
             if (selected == null) return;
-            var axis = new AxisEventData(es) { moveVector = vector, moveDir = dir };
+            var axis = new AxisEventData(es) { moveDir = dir };
             ExecuteEvents.Execute<IMoveHandler>(selected, h => h.OnMove(axis));
         }
 
