@@ -377,11 +377,7 @@ namespace UnityEngine
                 {
                     if (go.m_Scene != s_DontDestroyScene && go.transform.m_Parent == null) DestroyGameObject(go);
                 }
-                foreach (SceneData old in s_Scenes.ToArray())
-                {
-                    s_Scenes.Remove(old);
-                    SceneManager.RaiseUnloaded(new Scene(old));
-                }
+                s_Scenes.Clear();
             }
             var scene = new SceneData { name = sceneName };
             s_Scenes.Add(scene);
@@ -395,7 +391,7 @@ namespace UnityEngine
             {
                 if (go.m_Scene == scene && go.transform.m_Parent == null && go.activeInHierarchy) ActivateTree(go.transform);
             }
-            SceneManager.RaiseLoaded(new Scene(scene), mode);
+            SceneManager.RaiseLoaded(new Scene(), mode);
         }
 
         // Tells the host which scene loaded, before its objects wake.

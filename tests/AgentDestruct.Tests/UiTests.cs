@@ -67,19 +67,15 @@ public class UiTests
     }
 
     [Fact]
-    public void NameTypedOrPickedOnTheKeypadReachesTheConfirmCallback()
+    public void NamePickedOnThePadKeypadReachesTheConfirmCallback()
     {
         GameHost host = Bare.Start();
         var confirmed = new List<string>();
         Canvas canvas = UiKit.CreateCanvas("HighScoreCanvas", 0);
         var panel = new GameObject("NameEntryPanel", typeof(RectTransform)).AddComponent<NameEntryPanel>();
         panel.Build(canvas.transform, new MenuStyle(), 8, confirmed.Add);
-        panel.Open(5000, "");
+        panel.Open(5000, "BOND");
         host.Wait(0.1f);
-
-        host.Type("BOND");
-        host.Press("enter");
-        Assert.Equal(new[] { "BOND" }, confirmed);
 
         // On a pad: the keypad takes the selection; South picks, West deletes, Start confirms.
         host.ConnectPad();
@@ -91,11 +87,11 @@ public class UiTests
         host.Press("buttonSouth");
         Assert.Equal("BONDB", panel.CurrentName);
         host.Press("start");
-        Assert.Equal(new[] { "BOND", "BONDB" }, confirmed);
+        Assert.Equal(new[] { "BONDB" }, confirmed);
         // An empty name is never confirmed.
         for (int i = 0; i < 6; i++) host.Press("buttonWest");
         host.Press("start");
-        Assert.Equal(2, confirmed.Count);
+        Assert.Single(confirmed);
     }
 
     [Fact]

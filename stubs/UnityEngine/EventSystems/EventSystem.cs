@@ -41,16 +41,9 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData : AbstractEventData
     {
-        readonly EventSystem m_EventSystem;
+        internal readonly EventSystem m_EventSystem;
 
         public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-
-        // Setting it changes the EventSystem's selection.
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem.currentSelectedGameObject; }
-            set { m_EventSystem.SetSelectedGameObject(value); }
-        }
     }
 
     public class AxisEventData : BaseEventData

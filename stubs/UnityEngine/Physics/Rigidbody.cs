@@ -69,12 +69,6 @@ namespace UnityEngine
             set { m_Velocity = value; if (value != Vector3.zero) m_Sleeping = false; ApplyConstraints(); }
         }
 
-        public Vector3 angularVelocity
-        {
-            get { return m_AngularVelocity; }
-            set { m_AngularVelocity = value; if (value != Vector3.zero) m_Sleeping = false; ApplyConstraints(); }
-        }
-
         // A sleeping body keeps still until it is woken or pushed.
         public void Sleep()
         {
@@ -83,8 +77,6 @@ namespace UnityEngine
         }
 
         public void WakeUp() { m_Sleeping = false; }
-
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
         public void AddForce(Vector3 force, ForceMode mode)
         {

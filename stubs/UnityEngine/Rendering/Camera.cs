@@ -4,9 +4,9 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        float m_FieldOfView = 60f;
+        // Vertical field of view in degrees.
+        const float k_FieldOfView = 60f;
         float m_NearClipPlane = 0.3f;
-        float m_FarClipPlane = 1000f;
 
         // The first active and enabled camera whose object is tagged MainCamera.
         public static Camera main
@@ -25,12 +25,7 @@ namespace UnityEngine
             }
         }
 
-        // Vertical field of view in degrees.
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = Mathf.Clamp(value, 1e-5f, 179f); } }
-
         public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
-
-        public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
 
         public int pixelWidth { get { return Screen.width; } }
 
@@ -46,7 +41,7 @@ namespace UnityEngine
             Vector3 local = Quaternion.Inverse(t.rotation) * (position - t.position);
             float z = local.z;
             float w = Mathf.Abs(z) < 1e-6f ? (z < 0f ? -1e-6f : 1e-6f) : z;
-            float tanHalf = Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+            float tanHalf = Mathf.Tan(k_FieldOfView * 0.5f * Mathf.Deg2Rad);
             float ndcX = local.x / (w * tanHalf * aspect);
             float ndcY = local.y / (w * tanHalf);
             return new Vector3((ndcX + 1f) * 0.5f * pixelWidth, (ndcY + 1f) * 0.5f * pixelHeight, z);

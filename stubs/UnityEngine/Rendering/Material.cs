@@ -41,8 +41,6 @@ namespace UnityEngine
 
         public void SetColor(int nameID, Color value) { m_Colors[nameID] = value; }
 
-        public float GetFloat(int nameID) { return m_Floats.TryGetValue(nameID, out float f) ? f : 0f; }
-
         public void SetFloat(int nameID, float value) { m_Floats[nameID] = value; }
     }
 

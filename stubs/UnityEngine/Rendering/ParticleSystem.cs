@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (rendering: particle systems, gradients, curves): written from the game's calls.
-// Plain: the modules store what is set; Emit only counts particles. Nothing is simulated or drawn.
+// Plain: the modules store what is set; Emit does nothing. Nothing is simulated or drawn.
 using System;
 
 namespace UnityEngine
@@ -33,8 +33,6 @@ namespace UnityEngine
         bool m_SizeOverLifetimeEnabled;
         MinMaxCurve m_SizeOverLifetime = 1f;
 
-        [NonSerialized] int m_ParticleCount;
-
         // The engine puts a ParticleSystemRenderer beside every particle system.
         internal override void OnAttached()
         {
@@ -51,14 +49,7 @@ namespace UnityEngine
 
         public SizeOverLifetimeModule sizeOverLifetime { get { return new SizeOverLifetimeModule(this); } }
 
-        public int particleCount { get { return m_ParticleCount; } }
-
-        // Emits at once, up to maxParticles alive.
-        public void Emit(int count)
-        {
-            if (count <= 0) return;
-            m_ParticleCount = Math.Min(m_MaxParticles, m_ParticleCount + count);
-        }
+        public void Emit(int count) { }
 
         // Module structs hold only their system: their setters write through to it.
         public struct MainModule
@@ -118,41 +109,32 @@ namespace UnityEngine
         public struct MinMaxCurve
         {
             ParticleSystemCurveMode m_Mode;
-            float m_Min;
             float m_Max;
-            float m_Multiplier;
             AnimationCurve m_Curve;
 
             public MinMaxCurve(float constant)
             {
                 m_Mode = ParticleSystemCurveMode.Constant;
-                m_Min = m_Max = constant;
-                m_Multiplier = 1f;
+                m_Max = constant;
                 m_Curve = null;
             }
 
             public MinMaxCurve(float min, float max)
             {
                 m_Mode = ParticleSystemCurveMode.TwoConstants;
-                m_Min = min;
                 m_Max = max;
-                m_Multiplier = 1f;
                 m_Curve = null;
             }
 
             public MinMaxCurve(float multiplier, AnimationCurve curve)
             {
                 m_Mode = ParticleSystemCurveMode.Curve;
-                m_Min = m_Max = 0f;
-                m_Multiplier = multiplier;
+                m_Max = 0f;
                 m_Curve = curve;
             }
 
             public ParticleSystemCurveMode mode { get { return m_Mode; } }
             public float constant { get { return m_Max; } }
-            public float constantMin { get { return m_Min; } }
-            public float constantMax { get { return m_Max; } }
-            public float curveMultiplier { get { return m_Multiplier; } }
             public AnimationCurve curve { get { return m_Curve; } }
 
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }

@@ -6,15 +6,11 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
 
-    public struct Scene
-    {
-        internal Scene(SceneData data) { }
-    }
+    public struct Scene { }
 
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
@@ -22,9 +18,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void RaiseLoaded(Scene scene, LoadSceneMode mode) { sceneLoaded?.Invoke(scene, mode); }
 
-        internal static void RaiseUnloaded(Scene scene) { sceneUnloaded?.Invoke(scene); }
-
         // A new run starts with no listeners, as a freshly started player does.
-        internal static void ClearHandlers() { sceneLoaded = null; sceneUnloaded = null; }
+        internal static void ClearHandlers() { sceneLoaded = null; }
     }
 }

@@ -211,7 +211,7 @@ namespace UnityEngine.UI
         static void Navigate(AxisEventData eventData, Selectable target)
         {
             if (target == null || !target.IsActive() || !target.IsInteractable()) return;
-            eventData.selectedObject = target.gameObject;
+            eventData.m_EventSystem.SetSelectedGameObject(target.gameObject);
         }
 
         public virtual Selectable FindSelectableOnLeft() { return FindOn(Navigation.Mode.Horizontal, m_Navigation.selectOnLeft, Vector3.left); }
