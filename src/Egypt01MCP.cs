@@ -486,7 +486,7 @@ public class Egypt01MCP : MonoBehaviour
 
     public void TimerHasRunOut()
     {
-        PlayerHasDied();
+        PlayerHasDiedWithReactorTriggered();
     }
 
     public void PlayerHasDiedWithReactorTriggered()

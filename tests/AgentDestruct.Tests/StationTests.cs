@@ -100,7 +100,7 @@ public class StationTests
     }
 
     [Fact]
-    public void ReactorStartsTheVoiceAndTheCountdownAndRunningOutKills()
+    public void ReactorStartsTheVoiceAndTheCountdownAndRunningOutExplodesTheStationWithThePlayer()
     {
         GameHost host = Station(13);
         Walk(host, "rightArrow", () => host.Shows("Return To The Beam In Point"), 4f);
@@ -108,9 +108,13 @@ public class StationTests
         host.Until(() => voice.isPlaying, 1.5f);
         Assert.Contains(host.VisibleTexts(), t => t.name == "Hud_Countdown");
         host.Wait(7f);
-        Assert.False(host.Shows("You Died"));
-        host.Until(() => host.Shows("You Died"), 1.5f);
-        Assert.Equal(1, SaveService.PlayerLives);
+        Assert.Equal(new[] { "StationMission02", "UniversalSwipeControls" }, host.LoadedScenes);
+        host.Until(() => host.LoadedScenes.Contains("StationExplodesPlayerDies"), 1.5f);
+        // Dying after the reactor still unlocks the next level.
+        Assert.False(SaveService.IsLevelLocked(SceneFlow.LevelNumberForIndex(13) + 1));
+        host.Until(() => host.Shows("You Did Not Escape"), 2f);
+        host.Press("space");
+        host.Until(() => host.LoadedScenes.Contains("SpaceBattle03"), 3f);
     }
 
     [Fact]
