@@ -149,8 +149,8 @@ public class AASoundPlayerScript : MonoBehaviour
                     exemptNext = false;
                     s.mute = false;
                 }
-                else if (silenced)
-                    s.mute = true;
+                else
+                    s.mute = silenced;
             }
 
             // The shutdown waits the clip's length. With no clip it keeps the previous wait, 8 s

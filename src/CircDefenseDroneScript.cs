@@ -205,8 +205,6 @@ public class CircDefenseDroneScript : MonoBehaviour
 
                 ShipIsActive = false;
 
-                CentralControllerScript.CreateMultiEffect(transform.position, transform.rotation, 1);
-
                 // The visible model is ActualModelObject, not this object.
                 Renderer rend = ActualModelObject.GetComponent<Renderer>();
 

@@ -117,7 +117,6 @@ public class Egypt01MCP : MonoBehaviour
 
     private void Start()
     {
-        SaveService.GameIsInProgress = true;
         if (SaveService.GameIsInProgress)
         {
             LoadStats();
@@ -127,6 +126,8 @@ public class Egypt01MCP : MonoBehaviour
             PlayerLivesRemaining = 2;
             PlayerScore = 0;
             SaveService.GameIsInProgress = true;
+            // The board's score outlives scenes and SaveStats reads it back, so it starts over too.
+            ScoreBoardScript.NewGame();
             SaveStats();
         }
 

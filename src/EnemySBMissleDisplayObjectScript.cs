@@ -109,7 +109,8 @@ public class EnemySBMissleDisplayObjectScript : MonoBehaviour
         UserChosenCycleSpeed = .05f;
         ChosenSequence = 7;
         TimeToDeactivation = 8f;
-        // Deactivate and AnimationStart each start an 8 s timer. Both timers end only in ShutDown.
+        // AnimationStart stops earlier loops and timers, this Deactivate's included, and starts
+        // the one 8 s timer that ends in ShutDown.
         Deactivate();
         AnimationStart();
 
@@ -135,7 +136,7 @@ public class EnemySBMissleDisplayObjectScript : MonoBehaviour
     {
         SetupAnimation();
 
-        if (IsInvoking()) { StopAllCoroutines(); }
+        StopAllCoroutines();
 
 
         if (HasRunBefore)

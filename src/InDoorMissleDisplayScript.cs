@@ -93,12 +93,9 @@ public class InDoorMissleDisplayScript : MonoBehaviour
     private void AnimationStart()
     {
         SetupAnimation();
-        // Earlier CycleUVs chains are stopped only while an Invoke is pending on this behaviour.
-        if (IsInvoking())
-        {
-            StopAllCoroutines();
-            // cancel the respawn invoke 
-        }
+        // Any earlier CycleUVs chain is stopped, so OnEnable's call and the engine's own Start
+        // leave one chain running.
+        StopAllCoroutines();
 
         if (HasRunBefore)
         {

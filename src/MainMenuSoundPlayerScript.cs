@@ -31,11 +31,11 @@ public class MainMenuSoundPlayerScript : MonoBehaviour
 
     public void PlayButtonPress02Sound()
     {
-        PlayClip(ButtonPress01);
+        PlayClip(ButtonPress02);
     }
 
     public void PlayButtonPress03Sound()
     {
-        PlayClip(ButtonPress01);
+        PlayClip(ButtonPress03);
     }
 }

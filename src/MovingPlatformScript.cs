@@ -110,9 +110,9 @@ public class MovingPlatformScript : MonoBehaviour
         if (LoopRunning)
         {
             // MainActionLoop runs once per step the stepper reports for this frame's time, so
-            // motion is counted in ticks, not frames.
+            // motion is counted in ticks, not frames; a wait at an end node skips the rest.
             int steps = loopStepper.Advance(Time.deltaTime);
-            for (int s = 0; s < steps; s++)
+            for (int s = 0; s < steps && LoopRunning; s++)
             {
                 MainActionLoop();
             }
@@ -151,9 +151,11 @@ public class MovingPlatformScript : MonoBehaviour
         StartCoroutine(SwitchTargetRandomRoutine());
     }
 
-    // Waits StopTime at the two end nodes before heading back.
+    // Waits StopTime at the two end nodes before heading back. The loop holds meanwhile, so the
+    // arrival is not seen again on every tick of the wait.
     private IEnumerator SwitchTargetRandomRoutine()
     {
+        LoopRunning = false;
         // The new leg starts from where the platform actually stopped.
         StartingPosition = transform.position;
         switch (DepartureNodeNumber)
@@ -180,6 +182,7 @@ public class MovingPlatformScript : MonoBehaviour
         // Target.
         InternalSpeed = Speed * (1f / JourneyDistance);
         Pos = 0f;
+        LoopRunning = true;
     }
 
     private void ComingFromNode01()

@@ -316,6 +316,7 @@ public class MultiEffectScript : MonoBehaviour
             case 11: // Explosion // from SuperBomb.cs
                 AgentDestruct.Rumble.Play(AgentDestruct.RumbleEvent.EnemyExplosion);
                 CommonExplosion(4f, 3);
+                TriggerIsActive = true;
                 break;
 
             case 12: // Coin Power Up 

@@ -167,7 +167,7 @@ public class MusicPlayerScript : MonoBehaviour {
 	}		
 
 	public void UnPausePlayBack () {
-		if ( Source != null ) Source.Play();				
+		if ( Source != null ) Source.UnPause();				
 	}	
 
 }

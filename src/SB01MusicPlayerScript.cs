@@ -61,8 +61,9 @@ public class SB01MusicPlayerScript : MonoBehaviour
     /// </summary>
     IEnumerator FadeInAudioRoutine(float timer)
     {
-        start = 0;
-        end = 1;
+        // Its own bounds, so a fade-out started meanwhile can't redirect this fade.
+        float start = 0;
+        float end = 1;
         float i = 0.0f;
         float step = 1.0f / timer;
 
@@ -152,6 +153,6 @@ public class SB01MusicPlayerScript : MonoBehaviour
 
     public void UnPausePlayBack()
     {
-        audioSource.Play();
+        audioSource.UnPause();
     }
 }

@@ -71,6 +71,8 @@ public class SBCameraBlackFade : MonoBehaviour
             EndSceneFadeIn();
             ScreenTransition.BeginFadeOut(timer);
         }
+        // A fade still running would fight the new one over the plane's alpha.
+        StopAllCoroutines();
         StartCoroutine(FadeCameraBlackRoutine(timer, FadeType));
     }
 

@@ -89,9 +89,9 @@ public class SpaceMinePatrolScript : MonoBehaviour
 		ConvertWayPoints();
 		if(AutoRotate)
 		{
-			RandomX = Random.Range(-1,1);
-			RandomY = Random.Range(-1,1);
-			RandomZ = Random.Range(-1,1);
+			RandomX = Random.Range(-1f,1f);
+			RandomY = Random.Range(-1f,1f);
+			RandomZ = Random.Range(-1f,1f);
 			
 			Rigidbody ProjectileRigidBody = GetComponent<Rigidbody>();
 			
@@ -309,7 +309,6 @@ public class SpaceMinePatrolScript : MonoBehaviour
 	 	if(c.gameObject.tag=="PlayerBullet")
 	 	{
 		 SBScoreBoardScript.AddToScore (OurPointValue);
-		 CentralControllerScript.CreateMultiEffect(transform.position,transform.rotation,1);
 		 ShutDown();
 	 	}
 	    else if(c.gameObject.tag == "Player")

@@ -65,9 +65,9 @@ public class SpaceMineScript : MonoBehaviour
 		InvokeRepeating("CheckPlayerDistance", 0.00001f, TimeBetweenScans);
 		if(AutoRotate)
 		{
-			RandomX = Random.Range(-1,1);
-			RandomY = Random.Range(-1,1);
-			RandomZ = Random.Range(-1,1);
+			RandomX = Random.Range(-1f,1f);
+			RandomY = Random.Range(-1f,1f);
+			RandomZ = Random.Range(-1f,1f);
 			// Requires a Rigidbody on this object; every push uses rb as well.
 			rb.AddRelativeTorque(RandomX,RandomY,RandomZ);
 		}
@@ -140,7 +140,6 @@ public class SpaceMineScript : MonoBehaviour
 	 	if(c.gameObject.tag=="PlayerBullet")
 	 	{
 		 SBScoreBoardScript.AddToScore (OurPointValue);
-		 CentralControllerScript.CreateMultiEffect(transform.position,transform.rotation,1);
 		 ShutDown();
 	 	}
 	    else if(c.gameObject.tag == "Player")

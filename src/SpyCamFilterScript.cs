@@ -10,7 +10,7 @@ public class SpyCamFilterScript : MonoBehaviour {
 	}
 	
 	void SpinTheImage () {
-		Quaternion CurrentRotation = transform.rotation;
+		Vector3 CurrentRotation = transform.eulerAngles;
 		// Integer Random.Range excludes the upper bound, so cases 1 to 5 occur and 90 is chosen
 		// twice as often.
 		switch (Random.Range(1, 6)) {
@@ -30,7 +30,7 @@ public class SpyCamFilterScript : MonoBehaviour {
 			CurrentRotation.x = 90f;
 			break;
 		}
-		transform.rotation = CurrentRotation;
+		transform.eulerAngles = CurrentRotation;
 	}
 
 	void OnDisable () {

@@ -35,9 +35,9 @@ public class StarObjectScript : MonoBehaviour
 	
 			// Unlike the mines, this spin is applied without any flag, whenever a Rigidbody is
 			// present.
-			RandomX = Random.Range(-1,1);
-			RandomY = Random.Range(-1,1);
-			RandomZ = Random.Range(-1,1);
+			RandomX = Random.Range(-1f,1f);
+			RandomY = Random.Range(-1f,1f);
+			RandomZ = Random.Range(-1f,1f);
 			
 			Rigidbody ProjectileRigidBody = GetComponent<Rigidbody>();
 			

@@ -35,8 +35,8 @@ public class StationExplodesMCPScript : MonoBehaviour
 	//Demo Detection Settings
 	private bool TouchDetectionActive = false;
 	
-	//Time Total For Stats
-	private float TimeUntilStatsVisible;
+	//Time Total For Stats: with the wreck, once the explosion has passed
+	private float TimeUntilStatsVisible = 8f;
 	
 	private int PlayerLivesRemaining;
 	private int PlayerScore; 

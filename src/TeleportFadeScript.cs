@@ -56,6 +56,7 @@ public class TeleportFadeScript : MonoBehaviour
     {
         if (!ShieldIsOn)
         {
+            ShieldIsOn = true;
             if (audioSource != null)
             {
                 audioSource.Play();
@@ -64,6 +65,7 @@ public class TeleportFadeScript : MonoBehaviour
             yield return new WaitForSeconds(1.5f); //Stay material for 1.5 second
             // Always ends on NonTransparentSkin, whatever material was on before the shield.
             rend.material = NonTransparentSkin;
+            ShieldIsOn = false;
         }
     }
 

@@ -59,19 +59,27 @@ public class PhysicsAudioTests
         cc.CreateObjectReserves();
         Assert.Empty(Object.FindObjectsByType<AASoundPlayerScript>(FindObjectsSortMode.None));
 
+        // Silenced (as after the ship's destruction) until the next scene.
+        AASoundPlayerScript.SilenceUntilNextScene();
         cc.CreateAASoundPlayer(Vector3.zero, Quaternion.identity, 1);
         AASoundPlayerScript playing = Assert.Single(Object.FindObjectsByType<AASoundPlayerScript>(FindObjectsSortMode.None));
         AudioSource source = playing.GetComponent<AudioSource>();
-        Assert.True(source.isPlaying);
+        Assert.True(source.isPlaying && source.mute);
         Assert.Equal("SmallExplosion", source.clip.name);
         host.Wait(0.4f);
         Assert.True(playing.gameObject.activeSelf);
         host.Wait(0.2f);
         Assert.False(playing.gameObject.activeSelf);
 
-        // Back in the pool: the next sound reuses that player.
+        // Back in the pool: after a scene load ends the silence, the next sound reuses that player,
+        // heard.
+        Object.DontDestroyOnLoad(cc.gameObject);
+        Object.DontDestroyOnLoad(playing.gameObject);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Empty");
+        host.Wait(0.1f);
         cc.CreateAASoundPlayer(Vector3.zero, Quaternion.identity, 10);
         Assert.Same(playing, Assert.Single(Object.FindObjectsByType<AASoundPlayerScript>(FindObjectsSortMode.None)));
+        Assert.False(source.mute);
         Assert.Equal("BonusPickUp", source.clip.name);
         Assert.Equal(0.16f, source.volume, 3);
     }

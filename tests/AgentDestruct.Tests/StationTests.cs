@@ -9,12 +9,14 @@ using Xunit;
 // down steps off the floor.
 public class StationTests
 {
-    // Boots, then loads the station at that scene index with the lives a run has left, as the level
-    // select or a previous level would; with launch, waits until the player is in and can move.
-    static GameHost Station(int index, int lives = 2, bool launch = true)
+    // Boots, then loads the station at that scene index with the lives a run has left, as a previous
+    // level of the run would (or with no run in progress and those lives left saved); with launch,
+    // waits until the player is in and can move.
+    static GameHost Station(int index, int lives = 2, bool launch = true, bool runInProgress = true)
     {
         GameHost host = Play.Start();
         SaveService.PlayerLives = lives;
+        SaveService.GameIsInProgress = runInProgress;
         SceneFlow.Load(index);
         host.Wait(0.1f);
         if (launch)
@@ -39,10 +41,19 @@ public class StationTests
     [Fact]
     public void FirstStationShowsTheSpyCamUntilSkipIntroThenLaunches()
     {
-        GameHost host = Station(11, launch: false);
+        // With no run in progress the station starts a fresh one, whatever an earlier run left
+        // saved or on the board.
+        ScoreBoardScript.Score = 5000;
+        GameHost host = Station(11, lives: 0, launch: false, runInProgress: false);
         Assert.True(host.Shows("-SPYCAM View-"));
         Assert.True(host.Shows("Station Mission 01"));
-        host.Wait(3f);
+        // The spy-cam filter turns in steps about x, each leaving a true rotation.
+        Transform filter = GameObject.Find("SpyCamFilter").transform;
+        for (int i = 0; i < 6; i++)
+        {
+            host.Wait(0.5f);
+            Assert.Equal(1f, Quaternion.Dot(filter.rotation, filter.rotation), 3);
+        }
         Assert.Equal(new[] { "StationMission01" }, host.LoadedScenes);
 
         host.Press("space");
@@ -112,6 +123,10 @@ public class StationTests
         host.Until(() => host.LoadedScenes.Contains("StationExplodesPlayerDies"), 1.5f);
         // Dying after the reactor still unlocks the next level.
         Assert.False(SaveService.IsLevelLocked(SceneFlow.LevelNumberForIndex(13) + 1));
+        // The readout and Continue come with the wreck, after the explosion at 7.3 s.
+        host.Press("space");
+        host.Wait(7f);
+        Assert.False(host.Shows("You Did Not Escape"));
         host.Until(() => host.Shows("You Did Not Escape"), 2f);
         host.Press("space");
         host.Until(() => host.LoadedScenes.Contains("SpaceBattle03"), 3f);
@@ -139,6 +154,11 @@ public class StationTests
         Assert.Equal(index < SceneFlow.LastLevelIndex, !SaveService.IsLevelLocked(SceneFlow.LevelNumberForIndex(index) + 1));
         // The station's points count on top of what the board showed.
         Assert.True(SaveService.PlayerScore >= 2400);
+        // Continue waits for its prompt: the station's readout comes after the explosion.
+        host.Press("space");
+        host.Wait(3f);
+        Assert.False(host.Shows(prompt));
+        Assert.Contains(ending, host.LoadedScenes);
         host.Until(() => host.Shows(prompt), 6f);
         host.Press("space");
         host.Until(() => host.LoadedScenes.Contains(next), 3f);
@@ -161,5 +181,61 @@ public class StationTests
             Assert.False(host.Shows("Resume Game"));
             Assert.Equal(1f, Time.timeScale);
         }
+    }
+
+    // The station's level objects, set going as a level would have them.
+    [Fact]
+    public void MovingPlatformWaitsItsStopTimeAtAnEndNodeThenHeadsBack()
+    {
+        GameHost host = Bare.Start();
+        // Placed off the route, so it is seen to reach the second waypoint from any start.
+        var platform = new GameObject("MovingPlatform");
+        platform.transform.position = new Vector3(0f, 0f, 10f);
+        platform.SetActive(false);
+        var script = platform.AddComponent<MovingPlatformScript>();
+        // The four waypoints a unit apart along z; from a random start it makes for the second.
+        var tiles = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            tiles[i] = new GameObject("TileTransform0" + (i + 1));
+            tiles[i].transform.position = new Vector3(0f, 0f, i);
+        }
+        (script.TileTransform01, script.TileTransform02, script.TileTransform03, script.TileTransform04) = (tiles[0], tiles[1], tiles[2], tiles[3]);
+        platform.SetActive(true);
+        Transform t = platform.transform;
+        host.Until(() => t.position.z < 1.5f, 1f);
+        host.Until(() => t.position.z > 2.99f, 3f);
+
+        host.Wait(1.9f);
+        Assert.True(t.position.z > 2.99f);
+        host.Wait(0.6f);
+        Assert.True(t.position.z < 2.5f);
+    }
+
+    [Fact]
+    public void IndoorMissileSpriteShowsEachFrameInTurnFromItsFirstActivation()
+    {
+        GameHost host = Bare.Start();
+        var sprite = new GameObject("IndoorMissleDisplay");
+        sprite.SetActive(false);
+        var mesh = new Mesh();
+        mesh.vertices = new[] { new Vector3(-0.5f, -0.5f, 0f), new Vector3(0.5f, -0.5f, 0f), new Vector3(-0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f) };
+        mesh.uv = new Vector2[4];
+        MeshFilter filter = sprite.AddComponent<MeshFilter>();
+        filter.sharedMesh = mesh;
+        sprite.AddComponent<MeshRenderer>();
+        sprite.AddComponent<InDoorMissleDisplayScript>();
+        sprite.SetActive(true);
+        host.Wait(0.1f);
+
+        // Each cycle shows the next of its sequence's eight frames, so within a second all eight
+        // are seen.
+        var seen = new System.Collections.Generic.List<Vector2>();
+        for (int i = 0; i < 50; i++)
+        {
+            host.Wait(GameHost.FrameSeconds);
+            if (!seen.Contains(filter.mesh.uv[0])) seen.Add(filter.mesh.uv[0]);
+        }
+        Assert.Equal(8, seen.Count);
     }
 }

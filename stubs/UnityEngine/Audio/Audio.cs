@@ -36,6 +36,7 @@ namespace UnityEngine
         [NonSerialized] bool m_Playing;
         [NonSerialized] float m_EndTime;
         [NonSerialized] float m_OneShotEndTime;
+        [NonSerialized] float m_PausedAt = -1f;   // Time.time of Pause, -1 when not paused
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 
@@ -59,6 +60,7 @@ namespace UnityEngine
         {
             get
             {
+                if (m_PausedAt >= 0f) return false;
                 if (m_Playing && !m_Loop && Time.time >= m_EndTime) m_Playing = false;
                 return m_Playing || Time.time < m_OneShotEndTime;
             }
@@ -67,6 +69,7 @@ namespace UnityEngine
         public void Play()
         {
             if (!isActiveAndEnabled || m_Clip == null) return;
+            m_PausedAt = -1f;
             m_Playing = true;
             m_EndTime = Time.time + Duration(m_Clip);
         }
@@ -75,13 +78,22 @@ namespace UnityEngine
         {
             m_Playing = false;
             m_OneShotEndTime = 0f;
+            m_PausedAt = -1f;
         }
 
-        // Halts playback (the game never resumes a paused source).
+        // Holds the clip and the one-shots where they are, until UnPause.
         public void Pause()
         {
-            m_Playing = false;
-            m_OneShotEndTime = 0f;
+            if (m_PausedAt < 0f) m_PausedAt = Time.time;
+        }
+
+        public void UnPause()
+        {
+            if (m_PausedAt < 0f) return;
+            float held = Time.time - m_PausedAt;
+            m_EndTime += held;
+            m_OneShotEndTime += held;
+            m_PausedAt = -1f;
         }
 
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }

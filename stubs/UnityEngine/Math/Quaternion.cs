@@ -33,6 +33,42 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
+        // Each component in [0, 360).
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                Quaternion q = Normalized(this);
+                float xx = q.x * q.x, yy = q.y * q.y, zz = q.z * q.z;
+                float xy = q.x * q.y, xz = q.x * q.z, yz = q.y * q.z;
+                float wx = q.w * q.x, wy = q.w * q.y, wz = q.w * q.z;
+                // Rotation matrix M = Ry * Rx * Rz; M12 = -sin(x).
+                float m12 = 2f * (yz - wx);
+                float ex, ey, ez;
+                if (MathF.Abs(m12) < 0.999999f)
+                {
+                    ex = MathF.Asin(-m12);
+                    ey = MathF.Atan2(2f * (xz + wy), 1f - 2f * (xx + yy));   // M02, M22
+                    ez = MathF.Atan2(2f * (xy + wz), 1f - 2f * (xx + zz));   // M10, M11
+                }
+                else
+                {
+                    // Gimbal lock (x = +-90): fold all of the turn into y, with z = 0.
+                    ex = m12 < 0f ? MathF.PI * 0.5f : -MathF.PI * 0.5f;
+                    ey = MathF.Atan2(-2f * (xz - wy), 1f - 2f * (yy + zz));  // -M20, M00
+                    ez = 0f;
+                }
+                return new Vector3(Wrap360(ex * Mathf.Rad2Deg), Wrap360(ey * Mathf.Rad2Deg), Wrap360(ez * Mathf.Rad2Deg));
+            }
+        }
+
+        private static float Wrap360(float a)
+        {
+            a %= 360f;
+            if (a < 0f) a += 360f;
+            return a >= 360f || a == 0f ? 0f : a;   // also turns -0 into 0
+        }
+
         private static Quaternion Normalized(Quaternion q)
         {
             float m = MathF.Sqrt(Dot(q, q));
