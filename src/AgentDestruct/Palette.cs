@@ -93,8 +93,8 @@ namespace AgentDestruct
             return FallbackColor;
         }
 
-        // Role-less fallback: visible, clearly not a semantic colour.
-        private static Color FallbackColor => GUI.contentColor;
+        // Role-less fallback: visible, clearly not a semantic colour (mid grey, not White's white).
+        private static readonly Color FallbackColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 
         // Stale static caches must not survive a domain reload with reload
         // disabled.

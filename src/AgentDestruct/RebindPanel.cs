@@ -286,9 +286,10 @@ namespace AgentDestruct
         {
             var ui = UiSettings.Instance;
             // Cells and labels are children of these containers, so destroying the containers
-            // removes them too.
+            // removes them too. Destroy waits for the frame's end, so each is switched off first
+            // to leave the layout before the new selection is measured.
             foreach (GameObject go in built)
-                if (go != null) Destroy(go);
+                if (go != null) { go.SetActive(false); Destroy(go); }
             built.Clear();
             CollectPairs();
 
@@ -614,6 +615,9 @@ namespace AgentDestruct
             notice.text = "Controls reset to defaults";
             HideConfirm();
             Rebuild();
+            // The reset's change event flagged a rebuild that this one already covers; left
+            // pending, it would move the selection back to the last rebound cell.
+            pendingRebuild = false;
             // The Reset button HideConfirm selected was just replaced by Rebuild, so the new one
             // is selected.
             listNavigator.Select(resetButton);

@@ -196,6 +196,7 @@ namespace AgentDestruct
                 // Destroy only takes effect at frame end, so the object is switched off first to
                 // stop the doomed components running meanwhile.
                 var obj = existing[i].gameObject;
+                var wasActive = obj.activeSelf;
 
                 // Deactivate first; an object holding nothing but the
                 // EventSystem and its modules is destroyed, otherwise only
@@ -217,8 +218,9 @@ namespace AgentDestruct
                         UnityEngine.Object.Destroy(module);
                     }
                     UnityEngine.Object.Destroy(existing[i]);
-                    // Reactivated so the object's remaining components carry on.
-                    obj.SetActive(true);
+                    // Put back as it was, so the object's remaining components carry on only if
+                    // they were running.
+                    obj.SetActive(wasActive);
                 }
             }
 

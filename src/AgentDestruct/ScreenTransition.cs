@@ -122,6 +122,8 @@ namespace AgentDestruct
             }
 
             subscribed = true;
+            // ResetStatics clears the flag but not a handler left from an earlier session.
+            SceneManager.sceneLoaded -= OnSceneLoaded;
             SceneManager.sceneLoaded += OnSceneLoaded;
         }
 

@@ -140,6 +140,8 @@ public class MenuTests
         host.Press("leftArrow");
         host.Press("enter");
         Assert.Equal("[Space]", GameInput.ResolvePrompts("{Fire}"));
+        // Focus stays on Reset, not back on the cell rebound before.
+        Assert.Equal("ResetToDefaultsButton", host.Selected);
         Assert.False(PlayerPrefs.HasKey(InputBindings.PrefsKey));
     }
 

@@ -35,11 +35,6 @@ namespace UnityEngine
         public static void DrawIcon(Vector3 center, string name) { }
     }
 
-    public static class GUI
-    {
-        public static Color contentColor { get; set; } = Color.white;
-    }
-
     public sealed class GUISkin : ScriptableObject { }
 
     [Serializable]
