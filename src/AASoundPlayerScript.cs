@@ -91,7 +91,7 @@ public class AASoundPlayerScript : MonoBehaviour
     {
     }
 
-    public void Configure(int Indentity)
+    public void Configure(int Identity)
     {
         // The first call only arms the player and plays nothing. Only later calls play.
         if (FirstThroughFlag == 1)
@@ -100,7 +100,7 @@ public class AASoundPlayerScript : MonoBehaviour
             AudioClip clip = null;
             float volume = 0.5f;
             bool known = true;
-            switch (Indentity)
+            switch (Identity)
             {
                 case 1:
                     clip = SmallExplosion;

@@ -100,7 +100,7 @@ public class EnemySBMissleDisplayObjectScript : MonoBehaviour
         IsVisible = true;
     }
 
-    public void Configure(int Indentity)
+    public void Configure(int Identity)
     {
         // With the flag at 1, only the second branch below runs. It raises the flag to 2, so
         // neither branch runs again in this call.

@@ -72,7 +72,7 @@ public class EnemySBMissleScript : MonoBehaviour
 
     }
 
-    public void Configure(int Indentity)
+    public void Configure(int Identity)
     {
 
         // The first Configure only primes the missile. With a 0 s timer it goes straight back to

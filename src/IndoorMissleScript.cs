@@ -54,7 +54,7 @@ public class IndoorMissleScript : MonoBehaviour
     /// Each Configure sets the lifetime to 5 s, so the 8 s default applies only before the first
     /// call. The lifetime timer starts now, and movement starts 0.1 s later.
     /// </summary>
-    public void Configure(int Indentity)
+    public void Configure(int Identity)
     {
         rb.WakeUp();
         TimeToDeactivation = 5f;

@@ -186,13 +186,13 @@ public class MultiEffectScript : MonoBehaviour
         mesh = ThisMeshFilter.mesh;
     }
 
-    public void Configure(int Indentity)
+    public void Configure(int Identity)
     {
-        CurrentIdentity = Indentity;
+        CurrentIdentity = Identity;
         // GameObjectPool.Spawn sends this after any reactivation, so OnEnable has already hidden
         // the renderer. Identity 0 from PrePopulate falls to default: the panel stays hidden and
         // no timer is started.
-        switch (Indentity) // changes behaviour depending on which of the sequences has been chosen
+        switch (Identity) // changes behaviour depending on which of the sequences has been chosen
         {
             default: // unspecified, use no switch, and let GO remain inactive, till disabled, and reobtained later
                 break;

@@ -45,7 +45,7 @@ public class PlayerSBBulletScript : MonoBehaviour
 		if (r) r.enabled = true;
 	}
 
-	public void Configure(int Indentity) {		
+	public void Configure(int Identity) {		
 		// Global setting: disables collisions between layers 11 and 10 for every object, not just
 		// this bullet.
 		Physics.IgnoreLayerCollision(11, 10);
