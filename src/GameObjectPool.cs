@@ -43,7 +43,7 @@ public class GameObjectPool
     /// </summary>
     /// <param name="position">The starting world position.</param>
     /// <param name="rotation">The starting orientation of this game object.</param>
-    public GameObject Spawn(Vector3 position, Quaternion rotation, int ArgOne)
+    public GameObject Spawn(Vector3 position, Quaternion rotation, int identity)
     {
         GameObject obj = null;
         // Unity's overloaded null check treats destroyed objects as null, so popping continues
@@ -63,7 +63,7 @@ public class GameObjectPool
                 return null;
             }
 
-            obj = (GameObject)GameObject.Instantiate(prefab, position, rotation);
+            obj = GameObject.Instantiate(prefab, position, rotation);
             if (initializationFunction != null)
             {
                 // The initialization callback runs once per instance, when it is created, and not
@@ -80,9 +80,9 @@ public class GameObjectPool
             SetActive(obj, true);
         }
 
-        // Configure receives ArgOne on every spawn, whether the object is new or reused, so
+        // Configure receives identity on every spawn, whether the object is new or reused, so
         // per-use setup belongs there. Objects without that method are passed over.
-        obj.SendMessage("Configure", ArgOne, SendMessageOptions.DontRequireReceiver);// on the object to be spawned
+        obj.SendMessage("Configure", identity, SendMessageOptions.DontRequireReceiver);// on the object to be spawned
         return obj;
     }
 

@@ -7,7 +7,7 @@ public class SmoothFollow2D : MonoBehaviour {
 	private float ZSmoothTime = 0.3f;
 	private Transform thisTransform;
 	private float velocityX;
-	private float velocityY;
+	private float velocityZ;
 	
 	// Use this for initialization
 	void Start () {		
@@ -16,11 +16,10 @@ public class SmoothFollow2D : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Only x and z follow the target, so height stays put. velocityY carries the z-axis
-		// damping state between frames.
+		// Only x and z follow the target, so height stays put.
 		Vector3 NewPosition = thisTransform.position;
 		NewPosition.x = Mathf.SmoothDamp(NewPosition.x, target.position.x, ref velocityX, XSmoothTime);
-		NewPosition.z = Mathf.SmoothDamp(NewPosition.z, target.position.z, ref velocityY, ZSmoothTime);
+		NewPosition.z = Mathf.SmoothDamp(NewPosition.z, target.position.z, ref velocityZ, ZSmoothTime);
 		thisTransform.position = NewPosition;
 	}
 }
