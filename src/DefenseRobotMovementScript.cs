@@ -70,9 +70,7 @@ public class DefenseRobotMovementScript : MonoBehaviour
     public void Configure(int StartPoint)
     {
         // The int overload excludes the upper bound, so this yields 1 to 4.
-        int RanNum = Random.Range(1, 5);
-
-        switch (RanNum)
+        switch (Random.Range(1, 5))
         {
             case 1:
                 StartingPosition = WayPoint01;

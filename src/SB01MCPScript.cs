@@ -269,7 +269,7 @@ public class SB01MCPScript : MonoBehaviour {
     {
         // The wreck is moved to the ship before activation, so it never appears at its old place.
         PlayerShipDestroyed.transform.position = PlayerShip.position;
-        AgentDestruct.UnityCompat.SetActiveRecursively(PlayerShipDestroyed.gameObject, true);
+        AgentDestruct.UnityCompat.SetActiveRecursively(PlayerShipDestroyed, true);
 
         SBScoreBoardScript.ShowLevelYouDiedText("You Died");
         SB01MusicPlayerScript.PlayDeathTheme();

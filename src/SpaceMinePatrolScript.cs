@@ -67,7 +67,7 @@ public class SpaceMinePatrolScript : MonoBehaviour
 	
     //Fixed Timestep (20 Hz)
     private const float FixedStep = 0.05f;
-    private AgentDestruct.FixedStepper stepper = new AgentDestruct.FixedStepper(0.05f);
+    private AgentDestruct.FixedStepper stepper = new AgentDestruct.FixedStepper(FixedStep);
 
 
 
@@ -332,7 +332,7 @@ public class SpaceMinePatrolScript : MonoBehaviour
 	 // If the mine's own collider has a rigidbody, it lies inside the sphere and takes the force
 	 // too, just before deactivation.
 	 Collider[] TestColliders = Physics.OverlapSphere(TestSphereCenter, radius);
-	 for(int i = 0; i < TestColliders.Length-0; i++)
+	 for(int i = 0; i < TestColliders.Length; i++)
 	 {
 	  if(TestColliders[i] && TestColliders[i].attachedRigidbody)
 			{

@@ -171,7 +171,7 @@ public class SpaceMineScript : MonoBehaviour
 	{
 	 Vector3 TestSphereCenter = transform.position;
 	 Collider[] TestColliders = Physics.OverlapSphere(TestSphereCenter, radius);
-	 for(int i = 0; i < TestColliders.Length-0; i++)
+	 for(int i = 0; i < TestColliders.Length; i++)
 	 {
 	  if(TestColliders[i] && TestColliders[i].attachedRigidbody)
 			{
