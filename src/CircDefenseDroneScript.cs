@@ -129,7 +129,7 @@ public class CircDefenseDroneScript : MonoBehaviour
         // Tracking is re-checked on every step because a shot clears it partway through the frame.
         for (int i = 0; i < calls && tracking; i++)
         {
-            RotateToFacePlayer();   // ONE legacy Update() iteration
+            RotateToFacePlayer();
         }
     }
 

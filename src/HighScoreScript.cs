@@ -45,10 +45,7 @@ public class HighScoreScript : MonoBehaviour {
 
     private int HighScoreSlotToWriteTo = 0;
 
-    // ============================================================
-    // NATIVE CANVAS PATH. All highscore UI is
-    // built directly in Unity UI below.
-    // ============================================================
+    // The table and the name entry panel are built in code, on a canvas of their own.
 
     [SerializeField]
     private MenuStyle menuStyle = new MenuStyle();
@@ -105,8 +102,7 @@ public class HighScoreScript : MonoBehaviour {
     }
 
     // Entry panel commit path. Entry panel displays the name as the user
-    // types, so only the committed callback updates Entry.name. The legacy
-    // ProcessTextInput/ChangeName contract is preserved below.
+    // types, so only the committed callback updates Entry.name.
     private void OnNameConfirmed(string name)
     {
         ConsoleEntry = name;

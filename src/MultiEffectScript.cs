@@ -719,7 +719,7 @@ public class MultiEffectScript : MonoBehaviour
         cc.UnspawnMultiEffect(gameObject);
     }
 
-    private void SelectSequenceRange() // select the begin and end of the UV sequence // DUPLICATE
+    private void SelectSequenceRange() // select the begin and end of the UV sequence
     {
         AgentDestruct.UVSheet.SequenceRange(ChosenSequence, out AnimationStep, out EndFrame);
     }

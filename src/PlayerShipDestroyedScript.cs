@@ -8,7 +8,7 @@ public class PlayerShipDestroyedScript : MonoBehaviour
 	private float ExploDelay02 = 1.0f;
 	private float ExploDelay03 = 1.2f;
 	
-	// TransformATIONs
+	// Transforms
 	public Transform ExplosionSpawnPoint01;
 	public Transform ExplosionSpawnPoint02;
 	public Transform ExplosionSpawnPoint03;

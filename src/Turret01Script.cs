@@ -17,7 +17,7 @@ public class Turret01Script : MonoBehaviour {
 	float RobotYPos;
 	Vector3 PlayerLocationModded;
 	Transform ThisTransform;
-	private FixedStepper rotateStepper;	// Rotating rotation step
+	private FixedStepper rotateStepper;
 	private bool Rotating;
 
 	void Awake () {

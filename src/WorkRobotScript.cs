@@ -25,7 +25,7 @@ public class WorkRobotScript : MonoBehaviour {
 	private Transform ThisTransform;
 	private AudioSource audioSource;
 	private Rigidbody rb;
-	private FixedStepper loopStepper;	// LoopRunning step
+	private FixedStepper loopStepper;
 
 	/// <summary>
 	/// Waypoint positions are copied once in Awake, so moving the waypoint objects later does not
