@@ -452,7 +452,7 @@ public class Egypt01MCP : MonoBehaviour
         }
     }
 
-    public void PlayerHasReachedEntanceExit()
+    public void PlayerHasReachedEntranceExit()
     {
         if (ReactorIsTriggered)
         {

@@ -16,7 +16,7 @@ public class EntranceExitScript : MonoBehaviour
         {
             // MCP must be connected before the player arrives. The broadcast also reaches MCP's
             // children.
-            MCP.BroadcastMessage("PlayerHasReachedEntanceExit");
+            MCP.BroadcastMessage("PlayerHasReachedEntranceExit");
         }
     }
 }
