@@ -387,7 +387,7 @@ namespace AgentDestruct
 
         private static void LoadSavedOverrides()
         {
-            string json = PlayerPrefs.GetString("InputBindingOverrides", "");
+            string json = PlayerPrefs.GetString(InputBindings.PrefsKey, "");
             // A missing or empty key means there are no overrides. Unreadable JSON is logged and
             // deleted so it is not retried on every launch.
             if (string.IsNullOrEmpty(json))
@@ -401,7 +401,7 @@ namespace AgentDestruct
             catch (Exception e)
             {
                 Debug.LogWarning("AgentDestruct: ignoring unreadable saved input bindings (" + e.Message + ")");
-                PlayerPrefs.DeleteKey("InputBindingOverrides");
+                PlayerPrefs.DeleteKey(InputBindings.PrefsKey);
             }
         }
 

@@ -249,11 +249,11 @@ namespace AgentDestruct
             return "Common";
         }
 
-        // "two/Gamepad" and "two/Keyboard&Mouse" collapse to the same "two" action key.
+        // "SpaceBattle/Fire/Gamepad" and "SpaceBattle/Fire/KeyboardMouse" collapse to the same
+        // "SpaceBattle/Fire" action key.
         static string KeyOf(RebindRow row)
         {
-            // Only the last segment is removed, so "SpaceBattle/fire/Gamepad" becomes
-            // "SpaceBattle/fire" and the group tag is kept.
+            // Only the last segment is removed, so the group tag is kept.
             string id = row.Id ?? row.Label ?? "";
             int slash = id.LastIndexOf('/');
             return slash > 0 ? id.Substring(0, slash) : id;
@@ -301,7 +301,7 @@ namespace AgentDestruct
             AddCellText(headerRow.transform, "Gamepad", 0.3f, 0.65f);
             AddCellText(headerRow.transform, "Keyboard / Mouse", 0.65f, 1f);
 
-            var printerCells = new List<Selectable>();
+            var gamepadCells = new List<Selectable>();
             var keyboardCells = new List<Selectable>();
             // Each entry is {gamepad, keyboard}, and either slot may be null.
             var rowCells = new List<Selectable[]>();
@@ -328,32 +328,32 @@ namespace AgentDestruct
                                         PaletteRole.MenuText, TextAlignmentOptions.Left).rectTransform,
                          0f, 0.3f, 0f);
 
-                Button printerButton = pair.gamepad != null
+                Button gamepadButton = pair.gamepad != null
                     ? NewCell(go.transform, pair.gamepad, 0.3f, 0.65f) : null;
                 Button keyboardButton = pair.keyboard != null
                     ? NewCell(go.transform, pair.keyboard, 0.65f, 1f) : null;
-                if (printerButton != null)
+                if (gamepadButton != null)
                 {
-                    printerCells.Add(printerButton);
+                    gamepadCells.Add(gamepadButton);
                     // The first cell is the first row's gamepad cell, or its keyboard cell when
                     // the gamepad cell is missing.
-                    if (first == null) first = printerButton;
+                    if (first == null) first = gamepadButton;
                 }
                 if (keyboardButton != null)
                 {
                     keyboardCells.Add(keyboardButton);
                     if (first == null) first = keyboardButton;
                 }
-                rowCells.Add(new Selectable[] { printerButton, keyboardButton });
+                rowCells.Add(new Selectable[] { gamepadButton, keyboardButton });
 
                 if (reselectKey == pair.key)
                 {
                     reselectTarget = reselectScheme == BindingScheme.Gamepad
-                        ? printerButton : keyboardButton;
+                        ? gamepadButton : keyboardButton;
                     // If the rebound scheme has no cell in that row, the selection falls back to
                     // the row's other cell.
                     if (reselectTarget == null)
-                        reselectTarget = printerButton != null ? printerButton : keyboardButton;
+                        reselectTarget = gamepadButton != null ? gamepadButton : keyboardButton;
                 }
             }
 

@@ -10,8 +10,8 @@ using UnityEngine.UI;
 
 namespace AgentDestruct
 {
-    // Shared building blocks for the runtime menu UI. UiFactory owns screens
-    // and layout; this owns the pieces every screen needs.
+    // Shared building blocks for the runtime menu UI. UiKit builds the menus'
+    // widgets and layout; this owns the pieces every screen needs.
     internal static class RuntimeUi
     {
         private static bool tmpPrepared;
@@ -203,11 +203,11 @@ namespace AgentDestruct
                 // those components are removed.
                 obj.SetActive(false);
 
-                var driverComponents = obj.GetComponents<Component>().Length;
+                var componentCount = obj.GetComponents<Component>().Length;
                 var inputModules = obj.GetComponents<BaseInputModule>().Length;
                 // Transform plus EventSystem plus its modules: 3 components with one module passes
                 // 3 <= 3 and the object goes; any other component keeps it.
-                if (driverComponents <= 1 + inputModules + 1)
+                if (componentCount <= 1 + inputModules + 1)
                 {
                     UnityEngine.Object.Destroy(obj);
                 }
@@ -234,7 +234,7 @@ namespace AgentDestruct
                 return;
             }
 
-            var go2 = primary.gameObject;
+            var primaryObject = primary.gameObject;
             var hasProjectModule =
                 primary.GetComponent<InputSystemUIInputModule>() != null;
 
@@ -243,14 +243,14 @@ namespace AgentDestruct
             if (!hasProjectModule)
             {
                 // The previous active state is restored, so an inactive primary stays inactive.
-                var active = go2.activeSelf;
-                go2.SetActive(false);
-                foreach (var module in go2.GetComponents<BaseInputModule>())
+                var active = primaryObject.activeSelf;
+                primaryObject.SetActive(false);
+                foreach (var module in primaryObject.GetComponents<BaseInputModule>())
                 {
                     UnityEngine.Object.Destroy(module);
                 }
-                AddUiModule(go2);
-                go2.SetActive(active);
+                AddUiModule(primaryObject);
+                primaryObject.SetActive(active);
             }
         }
 

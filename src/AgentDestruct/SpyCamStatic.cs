@@ -62,9 +62,9 @@ namespace AgentDestruct
             // afterwards.
             noise.Apply(false, true);
 
-            RectTransform go = UiKit.NewRect("Static", canvasRect);
-            UiKit.Stretch(go);
-            image = go.gameObject.AddComponent<RawImage>();
+            RectTransform staticRect = UiKit.NewRect("Static", canvasRect);
+            UiKit.Stretch(staticRect);
+            image = staticRect.gameObject.AddComponent<RawImage>();
             image.texture = noise;
             // The overlay never blocks clicks on UI underneath.
             image.raycastTarget = false;
@@ -87,7 +87,7 @@ namespace AgentDestruct
 
             // Grain shrinks the sampled UV rect relative to the screen, so the fixed
             // 256x256 buffer reads as fewer, chunkier blocks.
-            float grain = Mathf.Max(1f, ui.spyCamStaticGrain) * 256f;
+            float grain = Mathf.Max(1f, ui.spyCamStaticGrain) * TextureSize;
             Rect rect = canvasRect.rect;
             image.uvRect = new Rect(Random.value, Random.value,
                                      rect.width / grain, rect.height / grain);

@@ -323,7 +323,7 @@ namespace AgentDestruct
         public Action onCancel;
 
         /// <summary>
-        /// Consent gate for the cancel seam, evaluated at trigger time.
+        /// Decides whether a cancel press is taken, asked at each press.
         /// Null means cancel is allowed.
         /// </summary>
         public Func<bool> cancelEnabled;
@@ -690,19 +690,19 @@ namespace AgentDestruct
         /// </summary>
         public Rect InnerScreenRect()
         {
-            var v = new Vector3[4];
-            var vb = new Vector3[4];
-            var vc = new Vector3[4];
-            var vd = new Vector3[4];
-            light[0].rectTransform.GetWorldCorners(v);
-            light[1].rectTransform.GetWorldCorners(vb);
-            light[2].rectTransform.GetWorldCorners(vc);
-            light[3].rectTransform.GetWorldCorners(vd);
+            var top = new Vector3[4];
+            var bottom = new Vector3[4];
+            var left = new Vector3[4];
+            var right = new Vector3[4];
+            light[0].rectTransform.GetWorldCorners(top);
+            light[1].rectTransform.GetWorldCorners(bottom);
+            light[2].rectTransform.GetWorldCorners(left);
+            light[3].rectTransform.GetWorldCorners(right);
             // GetWorldCorners fills bottom-left, top-left, top-right, bottom-right. The inner box
-            // therefore takes the left bar's right edge (vc[2]), the bottom bar's top (vb[1]), the
-            // right bar's left edge (vd[0]) and the top bar's bottom (v[0]). On a screen-space
-            // overlay canvas, world units are screen pixels.
-            return Rect.MinMaxRect(vc[2].x, vb[1].y, vd[0].x, v[0].y);
+            // therefore takes the left bar's right edge (left[2]), the bottom bar's top
+            // (bottom[1]), the right bar's left edge (right[0]) and the top bar's bottom (top[0]).
+            // On a screen-space overlay canvas, world units are screen pixels.
+            return Rect.MinMaxRect(left[2].x, bottom[1].y, right[0].x, top[0].y);
         }
 
         private void Layout()
