@@ -379,15 +379,15 @@ namespace AgentDestruct
 
             // Outline clamped to 0..1, with face dilation at half of it. An outline of 0.4 gives
             // width 0.4 and dilation 0.2.
-            float dilate = Mathf.Clamp01(tuning.outline);
-            if (dilate > 0f || outlined)
+            float outlineWidth = Mathf.Clamp01(tuning.outline);
+            if (outlineWidth > 0f || outlined)
             {
                 // Once an outline has been applied, keep updating it even at 0 so a
                 // previous outline and face dilation are cleared.
-                outlined = dilate > 0f;
+                outlined = outlineWidth > 0f;
                 tmp.outlineColor = Palette.Instance.Get(PaletteRole.HudShadow);
-                tmp.outlineWidth = dilate;
-                tmp.fontMaterial.SetFloat(ShaderUtilities.ID_FaceDilate, dilate * 0.5f);
+                tmp.outlineWidth = outlineWidth;
+                tmp.fontMaterial.SetFloat(ShaderUtilities.ID_FaceDilate, outlineWidth * 0.5f);
             }
         }
 

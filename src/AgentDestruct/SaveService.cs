@@ -123,16 +123,16 @@ namespace AgentDestruct
         /// Completing a level unlocks the next one. No-op outside the level
         /// range and after the last level.
         /// </summary>
-        public static void UnlockLevelAfterCompleting(int legacyIndex)
+        public static void UnlockLevelAfterCompleting(int sceneIndex)
         {
             // The last level has no successor to unlock; non-level indices are ignored.
-            if (!SceneFlow.IsLevel(legacyIndex) || legacyIndex >= SceneFlow.LastLevelIndex)
+            if (!SceneFlow.IsLevel(sceneIndex) || sceneIndex >= SceneFlow.LastLevelIndex)
             {
                 return;
             }
 
             // Example: index 10 is level 1, so Level02Lock is set to 0.
-            SetLevelLocked(SceneFlow.LevelNumberForIndex(legacyIndex) + 1, false);
+            SetLevelLocked(SceneFlow.LevelNumberForIndex(sceneIndex) + 1, false);
         }
 
         /// <summary>

@@ -45,15 +45,15 @@ namespace AgentDestruct
             "StationMission09", "SpaceBattle10", "StationMission10",
         };
 
-        public static string NameForIndex(int legacyIndex)
+        public static string NameForIndex(int sceneIndex)
         {
             // Out-of-range falls back to the main menu, never a crash.
-            if (legacyIndex < 0 || legacyIndex >= names.Length)
+            if (sceneIndex < 0 || sceneIndex >= names.Length)
             {
                 return names[MainMenu];
             }
 
-            return names[legacyIndex];
+            return names[sceneIndex];
         }
 
         /// <summary>-1 for unknown names (never throws).</summary>
@@ -79,10 +79,10 @@ namespace AgentDestruct
         /// <summary>
         /// Index-based transition: loads the scene with that index's name.
         /// </summary>
-        public static void Load(int legacyIndex)
+        public static void Load(int sceneIndex)
         {
             // Indices outside names load MainMenu through NameForIndex.
-            Load(NameForIndex(legacyIndex));
+            Load(NameForIndex(sceneIndex));
         }
 
         public static void Load(string sceneName)
@@ -107,36 +107,36 @@ namespace AgentDestruct
             SceneManager.LoadScene(sceneName, LoadSceneMode.Additive);
         }
 
-        public static bool IsLevel(int legacyIndex)
+        public static bool IsLevel(int sceneIndex)
         {
-            return legacyIndex >= FirstLevelIndex && legacyIndex <= LastLevelIndex;
+            return sceneIndex >= FirstLevelIndex && sceneIndex <= LastLevelIndex;
         }
 
-        public static bool IsSpaceBattle(int legacyIndex)
+        public static bool IsSpaceBattle(int sceneIndex)
         {
             // Parity works because FirstLevelIndex is even: 10 is SpaceBattle01, 11 is
             // StationMission01.
-            return IsLevel(legacyIndex) && legacyIndex % 2 == 0;
+            return IsLevel(sceneIndex) && sceneIndex % 2 == 0;
         }
 
-        public static bool IsStationMission(int legacyIndex)
+        public static bool IsStationMission(int sceneIndex)
         {
-            return IsLevel(legacyIndex) && legacyIndex % 2 == 1;
+            return IsLevel(sceneIndex) && sceneIndex % 2 == 1;
         }
 
-        /// <summary>Legacy index -> 1..20 level number; 0 outside the level range.</summary>
-        public static int LevelNumberForIndex(int legacyIndex)
+        /// <summary>Scene index -> 1..20 level number; 0 outside the level range.</summary>
+        public static int LevelNumberForIndex(int sceneIndex)
         {
-            if (!IsLevel(legacyIndex))
+            if (!IsLevel(sceneIndex))
             {
                 return 0;
             }
 
             // Example: 10 gives 1, 11 gives 2, 29 gives 20.
-            return legacyIndex - FirstLevelIndex + 1;
+            return sceneIndex - FirstLevelIndex + 1;
         }
 
-        /// <summary>1..20 level number -> legacy index; -1 if out of 1..20.</summary>
+        /// <summary>1..20 level number -> scene index; -1 if out of 1..20.</summary>
         public static int IndexForLevelNumber(int levelNumber)
         {
             // 20 equals LastLevelIndex - FirstLevelIndex + 1 and must change with those constants.

@@ -76,18 +76,18 @@ namespace AgentDestruct
             {
                 // Sequence 3 gives steps 17 through 24. Sequence 8 shares frame 56 with sequence 7
                 // and spans nine frames.
-                startStep = (chosenSequence - 1) * 8 + 1;
-                endStep = chosenSequence * 8;
+                startStep = (chosenSequence - 1) * Columns + 1;
+                endStep = chosenSequence * Columns;
             }
             else if (chosenSequence == 8)
             {
                 startStep = 56;
-                endStep = 64;
+                endStep = Columns * Rows;
             }
             else
             {
                 startStep = 1;
-                endStep = 8;
+                endStep = Columns;
             }
         }
     }
