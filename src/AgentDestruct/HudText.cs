@@ -55,7 +55,7 @@ namespace AgentDestruct
         private float flashTimer;
         private bool flashOn;
 
-        // Optional timed fade after the text clears (hit numbers).
+        // Optional timed fade of the shown text (FadeOut).
         private bool fading;
         private float fadeSeconds;
         private float fadeElapsed;

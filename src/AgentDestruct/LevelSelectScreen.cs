@@ -89,7 +89,7 @@ namespace AgentDestruct
         /// </summary>
         private static void SetGridFallback(UiWorldAnchor anchor, int index, UiSettings ui, MenuStyle style)
         {
-            // Derive one-fifth and one-quarter cells from the serialized band so the fallback strip follows authored and native layouts.
+            // Derive one-fifth and one-quarter cells from the serialized band so the fallback grid follows the style.
             float left = style.gridFallbackMin.x;
             float right = style.gridFallbackMax.x;
             float bottom = style.gridFallbackMin.y;

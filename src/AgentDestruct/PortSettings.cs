@@ -21,7 +21,7 @@ namespace AgentDestruct
         [UnityEngine.RuntimeInitializeOnLoadMethod(UnityEngine.RuntimeInitializeLoadType.SubsystemRegistration)]
         private static void ResetStatics() { cached = null; }
 
-        // Frame rate the swap tempo is expressed in.
+        // Frame rate the per-call motion amounts were authored at (see LegacyTiming).
         public float legacyFrameRate = 30f;
         // Delay before a link retry, in real seconds.
         public float linkRetryDelaySeconds = 0.1f;
