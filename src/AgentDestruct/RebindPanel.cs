@@ -301,8 +301,6 @@ namespace AgentDestruct
             AddCellText(headerRow.transform, "Gamepad", 0.3f, 0.65f);
             AddCellText(headerRow.transform, "Keyboard / Mouse", 0.65f, 1f);
 
-            var gamepadCells = new List<Selectable>();
-            var keyboardCells = new List<Selectable>();
             // Each entry is {gamepad, keyboard}, and either slot may be null.
             var rowCells = new List<Selectable[]>();
             string activeGroup = null;
@@ -334,14 +332,12 @@ namespace AgentDestruct
                     ? NewCell(go.transform, pair.keyboard, 0.65f, 1f) : null;
                 if (gamepadButton != null)
                 {
-                    gamepadCells.Add(gamepadButton);
                     // The first cell is the first row's gamepad cell, or its keyboard cell when
                     // the gamepad cell is missing.
                     if (first == null) first = gamepadButton;
                 }
                 if (keyboardButton != null)
                 {
-                    keyboardCells.Add(keyboardButton);
                     if (first == null) first = keyboardButton;
                 }
                 rowCells.Add(new Selectable[] { gamepadButton, keyboardButton });
